@@ -28,7 +28,7 @@ namespace MightySync
         /// <summary>
         /// Returns null rather than an empty collection when nothing is selected.
         /// </summary>
-        public SelectedListViewItemCollection CurrentSelection
+        public ListView.SelectedListViewItemCollection CurrentSelection
         {
             get
             {

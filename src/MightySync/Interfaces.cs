@@ -70,6 +70,38 @@ namespace MightySync
 		public bool bMarkForToDesktop = false;
 		public bool bMarkForToDevice = false;
 
+		public enum eSyncType
+		{
+			Any,
+			ToDesktopOnly,
+			ToDeviceOnly,
+			/// <summary>
+			/// What a drop gives without Ctrl held: both directions, the same as Any.
+			/// </summary>
+			Default = Any
+		}
+
+		public bool IsFolder = false;
+		public eSyncType SyncType = eSyncType.Any;
+		public bool SyncAllSubFolders = false;
+		public string TimeStamp = "";
+		public Conversions.ConversionType ConversionType = Conversions.ConversionType.NoConversion;
+
+		// Worked out by each sync
+		public FileSyncFlags SyncFlag = FileSyncFlags.FL_NotFound;
+		public bool bShouldDelete = false;
+		/// <summary>
+		/// True until the manifest holds the file; a file missing on one side then counts as
+		/// deleted rather than new.
+		/// </summary>
+		public bool NewFile = true;
+		public bool bSkipManifestCheck = false;
+		/// <summary>
+		/// Marks the item to be taken out of its list (sync list or manifest).
+		/// </summary>
+		public bool bRemoveMe = false;
+		public bool bDeleteAfterCopy = false;
+
 		/// <summary>
 		/// Returns the text after the last backslash of the desktop path, or of the device path
 		/// when the desktop path is empty; a path with no backslash is returned whole.

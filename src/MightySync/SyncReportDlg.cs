@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using OpenNETCF.Desktop.Communication;
 using System.Threading;
-using Word;
+using WdSaveFormat = Microsoft.Office.Interop.Word.WdSaveFormat;
 
 namespace MightySync
 {
@@ -467,7 +467,7 @@ namespace MightySync
             Utils.CreateFolderOnDesktop(item.LocationOnDesktop);
 
             //do we need to convert this item?
-            if (item.ConversionType != Conversions.ConversionType.NONE)
+            if (item.ConversionType != Conversions.ConversionType.NoConversion)
             {
                 ConvertThisItem(item);
             }
@@ -558,7 +558,7 @@ namespace MightySync
             ConvertImage(item);
 
             //do we need to convert this item?
-            if (item.ConversionType != Conversions.ConversionType.NONE)
+            if (item.ConversionType != Conversions.ConversionType.NoConversion)
             {
                 ConvertThisItem(item);
             }

@@ -1,0 +1,100 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace MightySync.Tests
+{
+	/// <summary>
+	/// Runs the program as a user starts it, on a fresh copy of the sample device, and reads the
+	/// private parts of its windows.
+	/// </summary>
+	static class TestApp
+	{
+		public static string SampleDevice
+		{
+			get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "device"); }
+		}
+
+		/// <summary>
+		/// A copy of the sample device in a new temporary folder, named by RAPI_DEVICE_ROOT.
+		/// </summary>
+		public static string NewDevice()
+		{
+			string root = Path.Combine(Path.GetTempPath(), "msdev_" + Guid.NewGuid().ToString("N"));
+			Copy(SampleDevice, root);
+			Environment.SetEnvironmentVariable("RAPI_DEVICE_ROOT", root);
+			return root;
+		}
+
+		public static string NewFolder()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "msdesk_" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			return folder;
+		}
+
+		static void Copy(string from, string to)
+		{
+			Directory.CreateDirectory(to);
+			foreach (string file in Directory.GetFiles(from))
+				File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
+			foreach (string dir in Directory.GetDirectories(from))
+				Copy(dir, Path.Combine(to, Path.GetFileName(dir)));
+		}
+
+		/// <summary>
+		/// Starts Program.Main with the arguments on an STA thread; once the main window is idle
+		/// the action runs on it, and the window is closed.
+		/// </summary>
+		public static void Run(string[] args, Action<Main> action)
+		{
+			Exception error = null;
+			Thread thread = new Thread(delegate()
+			{
+				bool bDone = false;
+				EventHandler idle = null;
+				idle = delegate(object sender, EventArgs e)
+				{
+					if (bDone || Application.OpenForms.Count == 0)
+						return;
+					bDone = true;
+					Main main = (Main)Application.OpenForms[0];
+					try
+					{
+						action(main);
+					}
+					catch (Exception ex)
+					{
+						error = ex;
+					}
+					main.Close();
+				};
+				Application.Idle += idle;
+				try
+				{
+					typeof(Main).Assembly.GetType("MightySync.Program").GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { args });
+				}
+				catch (Exception ex)
+				{
+					error = ex;
+				}
+				Application.Idle -= idle;
+			});
+			thread.SetApartmentState(ApartmentState.STA);
+			thread.Start();
+			thread.Join();
+			if (error != null)
+				throw new Exception("The program failed", error);
+		}
+
+		public static T Field<T>(object owner, string name)
+		{
+			return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
+		}
+	}
+}

@@ -83,7 +83,7 @@ namespace MightySync
 				string file_path = item.LocationOnDesktop;
 				// Keeps the name after the last backslash, e.g. "C:\docs\a.doc" becomes
 				// "<UserAppDataPath>\a.doc"; the next line strips the extension from the last dot.
-				string tmp_path = Application.UserAppDataPath + "\\" + file_path.Substring(file_path.LastIndexOf('\\') + 1, file_path.Length - file_path.LastIndexOf('\\') - 1);
+				string tmp_path = Application.UserAppDataPath + Path.DirectorySeparatorChar + file_path.Substring(file_path.LastIndexOf(Path.DirectorySeparatorChar) + 1, file_path.Length - file_path.LastIndexOf(Path.DirectorySeparatorChar) - 1);
 				// Throws when the name has no dot, which the catch below turns into a false
 				// result.
 				tmp_path = tmp_path.Substring(0, tmp_path.LastIndexOf('.'));
@@ -112,7 +112,7 @@ namespace MightySync
 			try
 			{
 				string file_path = item.LocationOnDevice;
-				string tmp_path = Application.UserAppDataPath + "\\" + file_path.Substring(file_path.LastIndexOf('\\') + 1, file_path.Length - file_path.LastIndexOf('\\') - 1);
+				string tmp_path = Application.UserAppDataPath + Path.DirectorySeparatorChar + file_path.Substring(file_path.LastIndexOf('\\') + 1, file_path.Length - file_path.LastIndexOf('\\') - 1);
 				tmp_path = tmp_path.Substring(0, tmp_path.LastIndexOf('.'));
 				tmp_path += ".rtf";
 
@@ -139,7 +139,7 @@ namespace MightySync
 			try
 			{
 				string file_path = item.LocationOnDevice;
-				string tmp_path = Application.UserAppDataPath + "\\" + file_path.Substring(file_path.LastIndexOf('\\') + 1, file_path.Length - file_path.LastIndexOf('\\') - 1);
+				string tmp_path = Application.UserAppDataPath + Path.DirectorySeparatorChar + file_path.Substring(file_path.LastIndexOf('\\') + 1, file_path.Length - file_path.LastIndexOf('\\') - 1);
 				tmp_path = tmp_path.Substring(0, tmp_path.LastIndexOf('.'));
 				tmp_path += ".doc";
 
@@ -165,7 +165,7 @@ namespace MightySync
 			try
 			{
 				string file_path = item.LocationOnDesktop;
-				string tmp_path = Application.UserAppDataPath + "\\" + file_path.Substring(file_path.LastIndexOf('\\') + 1, file_path.Length - file_path.LastIndexOf('\\') - 1);
+				string tmp_path = Application.UserAppDataPath + Path.DirectorySeparatorChar + file_path.Substring(file_path.LastIndexOf(Path.DirectorySeparatorChar) + 1, file_path.Length - file_path.LastIndexOf(Path.DirectorySeparatorChar) - 1);
 				tmp_path = tmp_path.Substring(0, tmp_path.LastIndexOf('.'));
 				tmp_path += ".psw";
 

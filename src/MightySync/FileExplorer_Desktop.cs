@@ -128,8 +128,8 @@ namespace MightySync
 		{
 			// A bare drive such as "C:" names that drive's current directory. Adding the backslash
 			// turns it into the root "C:\".
-			if (path.Length <= 2 && !path.EndsWith("\\"))
-				path += @"\";
+			if (path.Length <= 2 && !path.EndsWith(Path.DirectorySeparatorChar.ToString()))
+				path += Path.DirectorySeparatorChar;
 
 			// An unknown path leaves both _CurrentPath and the list unchanged.
 			if (!Directory.Exists(path))
@@ -144,8 +144,8 @@ namespace MightySync
 			foreach (string subdir in Directory.GetDirectories(path))
 			{
 				String[] strRow = new String[6];
-				// Keeps the text after the last backslash, so "C:\Data\Docs" gives "Docs".
-				strRow[0] = subdir.Substring(subdir.LastIndexOf('\\') + 1, subdir.Length - subdir.LastIndexOf('\\') - 1);
+				// Keeps the text after the last separator, so "C:\Data\Docs" gives "Docs".
+				strRow[0] = subdir.Substring(subdir.LastIndexOf(Path.DirectorySeparatorChar) + 1, subdir.Length - subdir.LastIndexOf(Path.DirectorySeparatorChar) - 1);
 				strRow[1] = "";
 				fileCreateTime = Directory.GetCreationTime(subdir);
 				fileAccessTime = Directory.GetLastWriteTime(subdir);
@@ -212,7 +212,7 @@ namespace MightySync
 			}
 
 			// The label drops one trailing backslash, so "C:\" shows as "C:".
-			if (path.EndsWith("\\"))
+			if (path.EndsWith(Path.DirectorySeparatorChar.ToString()))
 				tsslbPathLink.Text = path.Substring(0, path.Length-1);
 			else
 				tsslbPathLink.Text = path;
@@ -341,7 +341,7 @@ namespace MightySync
 		private void toolStripButton3_Click(object sender, EventArgs e)
 		{
 			// up
-			string parent = this._CurrentPath.Substring(0, this._CurrentPath.LastIndexOf('\\'));
+			string parent = this._CurrentPath.Substring(0, this._CurrentPath.LastIndexOf(Path.DirectorySeparatorChar));
 			this.PopulateLocal(parent);
 		}
 

@@ -28,10 +28,11 @@ namespace MightySync
 		private System.Windows.Forms.ToolStripButton tsbSyncAll;
 		private MightySync.SyncListControl syncListControl1;
 
+		/// <summary>
+		/// Null until a device has been connected.
+		/// </summary>
 		public static RAPI GetRapi()
 		{
-			if (Rapi == null)
-				Rapi = new RAPI();
 			return Rapi;
 		}
 
@@ -53,7 +54,19 @@ namespace MightySync
 			syncListControl1.Tag = SyncData.SyncElements[0];
 			syncListControl1.OnSyncItemRemoved = new EventHandler(syncListControl1_OnSyncItemRemoved);
 
-			GetRapi().Connect(false);
+			ConnectDevice();
+		}
+
+		private static void ConnectDevice()
+		{
+			RAPI rapi = new RAPI();
+			if (rapi.DevicePresent)
+			{
+				rapi.Connect(false);
+				Rapi = rapi;
+			}
+			else
+				Rapi = null;
 		}
 
 		public void UpdateInfo()
@@ -92,7 +105,7 @@ namespace MightySync
 			if (PreventSync)
 				return;
 
-			if (!GetRapi().DevicePresent)
+			if (GetRapi() == null || !GetRapi().DevicePresent)
 			{
 				MessageBox.Show(Resources.NoDeviceConnected, Resources.Disconnected, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				return;

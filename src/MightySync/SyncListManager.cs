@@ -430,9 +430,9 @@ namespace MightySync
             string Path;
             foreach (SyncItem item in CurrentElement.TheList)
             {
-                // The parent folder is everything before the last backslash; a path with no
-                // backslash makes LastIndexOf return -1 and Substring throw.
-                Path = item.LocationOnDesktop.Substring(0, item.LocationOnDesktop.LastIndexOf('\\'));
+                // The parent folder is everything before the last separator; a path with no
+                // separator makes LastIndexOf return -1 and Substring throw.
+                Path = item.LocationOnDesktop.Substring(0, item.LocationOnDesktop.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
                 if (Path == DesktopExplorer.CurrentPath)
                 {
                     DesktopExplorer.AddGhostItem(item);
@@ -463,7 +463,7 @@ namespace MightySync
                 if (item.IsFolder)
                 {
                     // folder specific
-                    item.LocationOnDesktop = DesktopExplorer.CurrentPath + Source.Substring(Source.LastIndexOf('\\'), Source.Length - Source.LastIndexOf('\\'));
+                    item.LocationOnDesktop = DesktopExplorer.CurrentPath + System.IO.Path.DirectorySeparatorChar + Source.Substring(Source.LastIndexOf('\\') + 1);
                     item.LocationOnDevice = Source;
 
                     if (MightySync.Properties.Settings.Default.RememberFolderSyncOption == false)
@@ -491,7 +491,7 @@ namespace MightySync
                 else
                 {
                     // file specific
-                    item.LocationOnDesktop = DesktopExplorer.CurrentPath + "\\" + System.IO.Path.GetFileName(Source);
+                    item.LocationOnDesktop = DesktopExplorer.CurrentPath + System.IO.Path.DirectorySeparatorChar + System.IO.Path.GetFileName(Source);
                     item.LocationOnDevice = Source;
                     // File timestamps are read from the device side here; folders get no
                     // timestamp.
@@ -545,10 +545,9 @@ namespace MightySync
                 {
                     // folder specific
                     item.LocationOnDesktop = Source;
-                    // The substring starts at the last backslash, so the leading separator comes
-                    // with the name: CurrentPath "\My Documents" and Source "C:\Data\Notes" give
-                    // "\My Documents\Notes".
-                    item.LocationOnDevice = DeviceExplorer.CurrentPath + Source.Substring(Source.LastIndexOf('\\'), Source.Length - Source.LastIndexOf('\\'));
+                    // The folder's name goes under the device folder: CurrentPath "\My Documents"
+                    // and Source "C:\Data\Notes" give "\My Documents\Notes".
+                    item.LocationOnDevice = DeviceExplorer.CurrentPath + "\\" + System.IO.Path.GetFileName(Source);
 
                     if (MightySync.Properties.Settings.Default.RememberFolderSyncOption == false)
                     {
@@ -768,7 +767,7 @@ namespace MightySync
                 // the same name wins even if it lives in another folder.
                 if (string.Compare(System.IO.Path.GetFileName(item.LocationOnDevice), DeviceExplorer.CurrentSelection[0].Text, true) == 0)
                 {
-                    DesktopExplorer.Explore(item.LocationOnDesktop.Substring(0, item.LocationOnDesktop.LastIndexOf('\\')));
+                    DesktopExplorer.Explore(item.LocationOnDesktop.Substring(0, item.LocationOnDesktop.LastIndexOf(System.IO.Path.DirectorySeparatorChar)));
                     break;
                 }
             }

@@ -216,7 +216,7 @@ namespace MightySync
                         //build a path for the desktop by taking the last dir from the device path
                         string deviceFolder = item.LocationOnDevice.Substring(item.LocationOnDevice.LastIndexOf('\\'), item.LocationOnDevice.Length - item.LocationOnDevice.LastIndexOf('\\'));
                         string thisFolder = dev_file.Substring(dev_file.LastIndexOf(deviceFolder), dev_file.Length - dev_file.LastIndexOf(deviceFolder));
-                        newItem.LocationOnDesktop = item.LocationOnDesktop.Substring(0, item.LocationOnDesktop.LastIndexOf(deviceFolder)) + thisFolder;
+                        newItem.LocationOnDesktop = item.LocationOnDesktop.Substring(0, item.LocationOnDesktop.LastIndexOf(deviceFolder.Replace('\\', Path.DirectorySeparatorChar))) + thisFolder.Replace('\\', Path.DirectorySeparatorChar);
 
                         newItem.TimeStamp = Utils.GenerateTimeStampDevice(newItem.LocationOnDevice);
                         newItem.IsFolder = false;
@@ -260,8 +260,8 @@ namespace MightySync
 
                             //build a path for the device by taking the last dir from the desktop path
                             string deskFolder = item.LocationOnDevice.Substring(item.LocationOnDevice.LastIndexOf('\\'), item.LocationOnDevice.Length - item.LocationOnDevice.LastIndexOf('\\'));
-                            string thisFolder = desk_file.Substring(desk_file.LastIndexOf(deskFolder), desk_file.Length - desk_file.LastIndexOf(deskFolder));
-                            newItem.LocationOnDevice = item.LocationOnDevice.Substring(0, item.LocationOnDevice.LastIndexOf(deskFolder)) + thisFolder;
+                            string thisFolder = desk_file.Substring(desk_file.LastIndexOf(deskFolder.Replace('\\', Path.DirectorySeparatorChar)), desk_file.Length - desk_file.LastIndexOf(deskFolder.Replace('\\', Path.DirectorySeparatorChar)));
+                            newItem.LocationOnDevice = item.LocationOnDevice.Substring(0, item.LocationOnDevice.LastIndexOf(deskFolder)) + thisFolder.Replace(Path.DirectorySeparatorChar, '\\');
 
                             newItem.TimeStamp = Utils.GenerateTimeStampLocal(desk_file);
                             newItem.IsFolder = false;
@@ -639,7 +639,7 @@ namespace MightySync
             {
                 // The temporary file sits in the user's application data folder under the same
                 // file name. A later file with the same name overwrites it.
-                string userTempFile = Application.UserAppDataPath + "\\" + System.IO.Path.GetFileName(item.LocationOnDesktop);
+                string userTempFile = Application.UserAppDataPath + Path.DirectorySeparatorChar + System.IO.Path.GetFileName(item.LocationOnDesktop);
                 string userTempFileRTF = userTempFile.Substring(0, userTempFile.LastIndexOf('.')) + ".rtf";
 
                 //now we can do the conversion
@@ -1190,7 +1190,7 @@ namespace MightySync
                     if (bConvert)
                     {
                         //processing can proceed
-                        string userTempFile = Application.UserAppDataPath + "\\" + System.IO.Path.GetFileName(item.LocationOnDesktop);
+                        string userTempFile = Application.UserAppDataPath + Path.DirectorySeparatorChar + System.IO.Path.GetFileName(item.LocationOnDesktop);
 
                         //load the image, rotate (if required), resize the image and save
                         Bitmap TempBMP = new Bitmap(item.LocationOnDesktop);

@@ -83,7 +83,7 @@ namespace MightySync
 		{
 			foreach (SyncItem item in ((SyncItemRemoveArgs)e).ToBeRemoved)
 			{
-				DebugLogger.Log.Write(string.Format("{0} removed from the sync list", item.GetFilename()), DebugLog.LogMessageType.Log_Default);
+				DebugLogger.Log.Write(string.Format("{0} removed from the sync list", item.LocationOnDesktop), DebugLog.LogMessageType.Log_Default);
 			}
 		}
 

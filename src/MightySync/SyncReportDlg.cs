@@ -178,9 +178,10 @@ namespace MightySync
 
             bForceStopSync = false;
 
-            //start the sync, which will be processed on another thread
+            //start the sync, which will be processed on another thread once the dialog is shown,
+            //so that its closing call always finds the dialog up
             SyncThread = new Thread(new ThreadStart(PerformSync));
-            SyncThread.Start();
+            this.Shown += new EventHandler(SyncReportDlg_Shown);
 
             panelGather.Visible = true;
             panelSync.Visible = false;
@@ -188,6 +189,10 @@ namespace MightySync
             this.ShowDialog();
         }
 
+        private void SyncReportDlg_Shown(object sender, EventArgs e)
+        {
+            SyncThread.Start();
+        }
 
         private void GatherFilesFromElement(SyncElement e)
         {
@@ -880,7 +885,7 @@ namespace MightySync
                     }
 
                     //check for flag conflict
-                    if ((fsf1 & FileSyncFlags.FL_Sync) == FileSyncFlags.FL_Sync)
+                    if (fsf1 == FileSyncFlags.FL_Sync)
                     {
                         fsf1 = FileSyncFlags.FL_Conflict;
                     }
@@ -913,18 +918,18 @@ namespace MightySync
             DateTime localKnownTime = Convert.ToDateTime(currItem.DesktopFileTimeStamp);
             localKnownTime = localKnownTime.ToUniversalTime();
 
-            //these will be in local time
+            //these are read in local time and compared in UTC as well
             DateTime localLastUpdatedTime = System.IO.File.GetLastWriteTime(item.LocationOnDesktop);
             // Formatting with "G" and parsing back drops the fractional seconds. For example,
             // 10:15:30.734 becomes 10:15:30. This lets the write time match the manifest stamp at
             // whole-second precision, so unchanged files do not look modified.
             string formattedTime = localLastUpdatedTime.ToString("G");
-            localLastUpdatedTime = Convert.ToDateTime(formattedTime);
+            localLastUpdatedTime = Convert.ToDateTime(formattedTime).ToUniversalTime();
 
             DateTime devLastUpdatedTime;
             try
             {
-                devLastUpdatedTime = Main.GetRapi().GetDeviceFileTime(item.LocationOnDevice,OpenNETCF.Desktop.Communication.RAPI.RAPIFileTime.LastModifiedTime);
+                devLastUpdatedTime = Main.GetRapi().GetDeviceFileTime(item.LocationOnDevice,OpenNETCF.Desktop.Communication.RAPI.RAPIFileTime.LastModifiedTime).ToUniversalTime();
             }
             catch
             {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -90,6 +91,54 @@ namespace MightySync.Tests
 			thread.Join();
 			if (error != null)
 				throw new Exception("The program failed", error);
+		}
+
+		/// <summary>
+		/// Runs the action from the message loop once a form of that type is shown, as a user
+		/// would act on it.
+		/// </summary>
+		public static void WhenShown(string formType, Action<Form> action)
+		{
+			EventHandler idle = null;
+			idle = delegate(object sender, EventArgs e)
+			{
+				foreach (Form form in ToList(Application.OpenForms))
+				{
+					if (form.GetType().Name == formType && form.Visible)
+					{
+						Application.Idle -= idle;
+						action(form);
+						return;
+					}
+				}
+			};
+			Application.Idle += idle;
+		}
+
+		/// <summary>
+		/// Gives the answer to the next message box.
+		/// </summary>
+		public static void Answer(DialogResult answer)
+		{
+			WhenShown("MessageBoxForm", delegate(Form box) { box.DialogResult = answer; });
+		}
+
+		static List<Form> ToList(FormCollection forms)
+		{
+			List<Form> list = new List<Form>();
+			foreach (Form form in forms)
+				list.Add(form);
+			return list;
+		}
+
+		/// <summary>
+		/// A fresh start: a new device copy, no saved lists, default settings.
+		/// </summary>
+		public static string Fresh()
+		{
+			MightySync.Properties.Settings.Default.Reset();
+			File.Delete(SyncDataManager.DataFile);
+			return NewDevice();
 		}
 
 		public static T Field<T>(object owner, string name)

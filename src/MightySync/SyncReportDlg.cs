@@ -994,6 +994,8 @@ namespace MightySync
             }
             else
             {
+                //a closed dialog must not hear the next sync's copies
+                Main.GetRapi().OnFileCopyProgress -= new RAPIFileCopyProgress(SyncReportDlg_OnFileCopyProgress);
                 this.Close();
             }
         }

@@ -845,6 +845,11 @@ namespace MightySync
         {
             FileSyncFlags fsf = FileSyncFlags.FL_NotFound;
 
+            // The file is examined here, so the final manifest pass skips its entry.
+            ManifestItem known = FindInManifest(item);
+            if (known != null)
+                known.bSkipManifestCheck = true;
+
             fsf = DetermineFileLocation(item);
 
             // Both the desktop and device bits are set only when the file exists on both sides.

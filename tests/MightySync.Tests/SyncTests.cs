@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using MightySync.Properties;
@@ -160,6 +162,44 @@ namespace MightySync.Tests
 		}
 
 		[Fact]
+		public void AskingAboutADeletedFileAsksOnce()
+		{
+			Start();
+			File.WriteAllText(Path.Combine(desk, "a.txt"), "a");
+			List<Form> prompts = new List<Form>();
+
+			TestApp.Run(new string[0], delegate(Main main)
+			{
+				AddFile(main, "a.txt", SyncItem.eSyncType.Any);
+				Sync(main);
+				File.Delete(OnDevice("a.txt"));
+				Settings.Default.FileDeleteOption = 3;
+				EventHandler answer = null;
+				answer = delegate(object sender, EventArgs e)
+				{
+					foreach (Form form in Application.OpenForms)
+					{
+						FileDeletePrompt prompt = form as FileDeletePrompt;
+						if (prompt != null && prompt.Visible && !prompts.Contains(prompt))
+						{
+							prompts.Add(prompt);
+							Assert.Equal("a.txt", prompt.lbFilename.Text);
+							prompt.rbDelete.Checked = true;
+							prompt.DialogResult = DialogResult.OK;
+							return;
+						}
+					}
+				};
+				Application.Idle += answer;
+				Sync(main);
+				Application.Idle -= answer;
+			});
+
+			Assert.Equal(1, prompts.Count);
+			Assert.False(File.Exists(Path.Combine(desk, "a.txt")));
+		}
+
+		[Fact]
 		public void TheSettingsChooseTheConversion()
 		{
 			Settings.Default.Reset();
@@ -174,6 +214,30 @@ namespace MightySync.Tests
 			Assert.Equal(Conversions.ConversionType.DOC_To_PSW, Conversions.EvaluateFileForConversion("a.doc"));
 			Assert.Equal(Conversions.ConversionType.PSW_To_DOC, Conversions.EvaluateFileForConversion("a.psw"));
 			Settings.Default.Reset();
+		}
+
+		[Fact]
+		public void PicturesAreTurnedAndResizedForTheDeviceAndTheSyncIsLogged()
+		{
+			Start();
+			string log = TestApp.NewFolder();
+			Directory.CreateDirectory(Path.Combine(desk, "Pictures"));
+			File.Copy(Path.Combine(TestApp.SampleDevice, "My Documents", "My Pictures", "Beach.png"), Path.Combine(desk, "Pictures", "Beach.png"));
+			Settings.Default.ImageRotation = (int)SyncReportDlg.ImageRotationFlags.Portrait;
+			Settings.Default.EnableLogging = true;
+			Settings.Default.LogFilePath = log;
+
+			TestApp.Run(new string[0], delegate(Main main)
+			{
+				SyncItem folder = AddFile(main, "Pictures", SyncItem.eSyncType.Any);
+				folder.IsFolder = true;
+				Sync(main);
+			});
+			Settings.Default.Reset();
+
+			using (Bitmap picture = new Bitmap(OnDevice(Path.Combine("Pictures", "Beach.png"))))
+				Assert.Equal(new Size(480, 640), picture.Size);
+			Assert.Contains("Sync Complete", File.ReadAllText(Path.Combine(log, "msync_log.html")));
 		}
 
 		[Fact]

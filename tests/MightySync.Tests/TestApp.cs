@@ -87,8 +87,10 @@ namespace MightySync.Tests
 				Application.Idle -= idle;
 			});
 			thread.SetApartmentState(ApartmentState.STA);
+			thread.IsBackground = true;
 			thread.Start();
-			thread.Join();
+			if (!thread.Join(60000))
+				throw new TimeoutException("The program still waits for an answer");
 			if (error != null)
 				throw new Exception("The program failed", error);
 		}

@@ -54,17 +54,29 @@ namespace MightySync.Tests
 		/// </summary>
 		public static void Run(string[] args, Action<Main> action)
 		{
+			Run(args, null, action);
+		}
+
+		/// <summary>
+		/// As Run, with a setup that runs first on the program's thread (to answer its questions).
+		/// </summary>
+		public static void Run(string[] args, ThreadStart setup, Action<Main> action)
+		{
 			Exception error = null;
 			Thread thread = new Thread(delegate()
 			{
+				if (setup != null)
+					setup();
 				bool bDone = false;
 				EventHandler idle = null;
 				idle = delegate(object sender, EventArgs e)
 				{
-					if (bDone || Application.OpenForms.Count == 0)
+					Main main = null;
+					foreach (Form form in ToList(Application.OpenForms))
+						main = main ?? form as Main;
+					if (bDone || main == null)
 						return;
 					bDone = true;
-					Main main = (Main)Application.OpenForms[0];
 					try
 					{
 						action(main);

@@ -56,6 +56,53 @@ namespace MightySync.Tests
 		}
 
 		[Fact]
+		public void ACtrlDropSyncsThatWayOnlyAndTheListSaysSo()
+		{
+			TestApp.Fresh();
+			string desk = TestApp.NewFolder();
+			TestApp.Run(new string[0], delegate(Main main)
+			{
+				SyncListControl list = TestApp.Field<SyncListControl>(main, "syncListControl1");
+				TestApp.WhenShown("SyncListManager", delegate(Form dlg)
+				{
+					FileExplorer_Desktop desktop = TestApp.Field<FileExplorer_Desktop>(dlg, "DesktopExplorer");
+					desktop.Explore(desk);
+					DragDropData data = new DragDropData(TestApp.Field<FileExplorer_Device>(dlg, "DeviceExplorer"));
+					data.FileList = new List<string>(new string[] { "\\My Documents\\Notes.txt" });
+					DragEventArgs drop = new DragEventArgs(new DataObject(DragDropData.Format.Name, data), 8, 0, 0, DragDropEffects.All, DragDropEffects.Move);
+					typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(TestApp.Field<ListView>(desktop, "listView1"), new object[] { drop });
+					Assert.Equal("Will be added on sync", TestApp.Field<ListView>(desktop, "listView1").Items[0].SubItems[1].Text);
+					TestApp.Field<Button>(dlg, "btFinished").PerformClick();
+				});
+				list.tsbAddFiles_Click(null, EventArgs.Empty);
+
+				SyncItem item = ((SyncElement)list.Tag).TheList[0];
+				Assert.Equal(SyncItem.eSyncType.ToDesktopOnly, item.SyncType);
+				Assert.Equal(Path.Combine(desk, "Notes.txt"), item.LocationOnDesktop);
+				Assert.Equal("Sync to desktop only", TestApp.Field<ListView>(list, "listView1").Items[0].SubItems[1].Text);
+			});
+		}
+
+		[Fact]
+		public void TheInfoPanelStartsAsDisplayInfoSaysAndTheViewMenuChangesTheList()
+		{
+			TestApp.Fresh();
+			MightySync.Properties.Settings.Default.DisplayInfo = false;
+			TestApp.Run(new string[0], delegate(Main main)
+			{
+				SyncListControl list = TestApp.Field<SyncListControl>(main, "syncListControl1");
+				SplitContainer split = TestApp.Field<SplitContainer>(list, "splitContainer1");
+				Assert.True(split.Panel2Collapsed);
+				TestApp.Field<ToolStripButton>(list, "tsbCollapseInfo").PerformClick();
+				Assert.False(split.Panel2Collapsed);
+
+				TestApp.Field<ToolStripMenuItem>(list, "smallListToolStripMenuItem").PerformClick();
+				Assert.Equal(View.List, TestApp.Field<ListView>(list, "listView1").View);
+			});
+			MightySync.Properties.Settings.Default.Reset();
+		}
+
+		[Fact]
 		public void CancelDropsWhatManageSyncAdded()
 		{
 			TestApp.Fresh();

@@ -74,10 +74,13 @@ namespace MightySync
             Main.GetRapi().OnFileCopyProgress += new RAPIFileCopyProgress(SyncReportDlg_OnFileCopyProgress);
 		}
 
+        // The helpers below are called from the sync thread. Once Stop has closed the dialog its
+        // window is gone, and the controls are then set directly, as Windows' InvokeRequired
+        // (false without a window) has it.
         private delegate void DisplayMessageLabelDelegate(string text);
         private void OnDisplayMessageLabel(string text)
         {
-            if (this.InvokeRequired)
+            if (this.InvokeRequired && this.IsHandleCreated)
             {
                 DisplayMessageLabelDelegate d = new DisplayMessageLabelDelegate(OnDisplayMessageLabel);
                 this.BeginInvoke(d, new object[] { text });
@@ -91,7 +94,7 @@ namespace MightySync
         private delegate void ToggleGatheringPanelDelegate(bool bShowGatheringPanel);
         private void OnToggleGatheringPanel(bool bShowGatheringPanel)
         {
-            if (this.InvokeRequired)
+            if (this.InvokeRequired && this.IsHandleCreated)
             {
                 ToggleGatheringPanelDelegate d = new ToggleGatheringPanelDelegate(OnToggleGatheringPanel);
                 this.BeginInvoke(d, new object[] { bShowGatheringPanel });
@@ -122,7 +125,7 @@ namespace MightySync
         private delegate void AddFileToGatherListBoxDelegate(SyncItem item);
         private void OnAddFileToGatherListBox(SyncItem item)
         {
-            if (this.InvokeRequired)
+            if (this.InvokeRequired && this.IsHandleCreated)
             {
                 AddFileToGatherListBoxDelegate d = new AddFileToGatherListBoxDelegate(OnAddFileToGatherListBox);
                 this.BeginInvoke(d, new object[] { item });
@@ -992,7 +995,7 @@ namespace MightySync
         private delegate void SyncCompleteDelegate();
         void OnSyncComplete()
         {
-            if (this.InvokeRequired)
+            if (this.InvokeRequired && this.IsHandleCreated)
             {
                 SyncCompleteDelegate d = new SyncCompleteDelegate(OnSyncComplete);
                 this.BeginInvoke(d, null);
@@ -1018,7 +1021,7 @@ namespace MightySync
         private delegate void ShowFileProgressDelegate(long bytesCopied, long fileSize);
         private void OnShowFileProgress(long bytesCopied, long fileSize)
         {
-            if (this.InvokeRequired)
+            if (this.InvokeRequired && this.IsHandleCreated)
             {
                 ShowFileProgressDelegate d = new ShowFileProgressDelegate(OnShowFileProgress);
                 this.BeginInvoke(d, new object[] { bytesCopied, fileSize });
@@ -1035,7 +1038,7 @@ namespace MightySync
         private delegate void ShowTotalProgressDelegate(string device_file, string desktop_file,  bool bIncrement);
         private void OnShowTotalProgress(string device_file, string desktop_file, bool bIncrement)
         {
-            if (this.InvokeRequired)
+            if (this.InvokeRequired && this.IsHandleCreated)
             {
                 ShowTotalProgressDelegate d = new ShowTotalProgressDelegate(OnShowTotalProgress);
                 this.BeginInvoke(d, new object[] { device_file, desktop_file, bIncrement });

@@ -121,6 +121,36 @@ namespace MightySync.Tests
 		}
 
 		[Fact]
+		public void StopEndsTheSyncBetweenFiles()
+		{
+			Start();
+			Directory.CreateDirectory(Path.Combine(desk, "Many"));
+			for (int i = 0; i < 20; i++)
+				File.WriteAllBytes(Path.Combine(desk, "Many", string.Format("f{0}.bin", i)), new byte[100000]);
+
+			TestApp.Run(new string[0], delegate(Main main)
+			{
+				SyncItem folder = AddFile(main, "Many", SyncItem.eSyncType.Any);
+				folder.IsFolder = true;
+				Form dialog = null;
+				bool bStopped = false;
+				TestApp.WhenShown("SyncReportDlg", delegate(Form dlg) { dialog = dlg; });
+				Main.GetRapi().OnFileCopyProgress += delegate(OpenNETCF.Desktop.Communication.FileCopyProgressArgs args)
+				{
+					if (!bStopped && dialog != null)
+					{
+						bStopped = true;
+						dialog.BeginInvoke(new MethodInvoker(TestApp.Field<Button>(dialog, "btStop").PerformClick));
+					}
+					System.Threading.Thread.Sleep(20);
+				};
+				Sync(main);
+			});
+
+			Assert.InRange(Directory.GetFiles(OnDevice("Many")).Length, 1, 5);
+		}
+
+		[Fact]
 		public void FolderContentsAreGatheredOnBothSides()
 		{
 			Start();

@@ -147,6 +147,9 @@ namespace MightySync.Tests
 				Sync(main);
 			});
 
+			// Stop closes the dialog at once; the sync thread ends after the file it copies.
+			for (int i = 0; i < 100 && !File.Exists(Path.Combine(device, "Windows", "msmfst.xml")); i++)
+				System.Threading.Thread.Sleep(100);
 			Assert.InRange(Directory.GetFiles(OnDevice("Many")).Length, 1, 5);
 		}
 

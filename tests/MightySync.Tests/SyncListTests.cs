@@ -49,10 +49,14 @@ namespace MightySync.Tests
 				Assert.Equal("a.txt", TestApp.Field<ListView>(list, "listView1").Items[0].Text);
 			});
 
-			List<SyncItem> saved = SyncDataManager.LoadData().SyncElements[0].TheList;
-			Assert.Equal(1, saved.Count);
-			Assert.Equal(Path.Combine(desk, "a.txt"), saved[0].LocationOnDesktop);
-			Assert.Equal("\\My Documents\\a.txt", saved[0].LocationOnDevice);
+			TestApp.Run(new string[0], delegate(Main main)
+			{
+				List<SyncItem> saved = ((SyncElement)TestApp.Field<SyncListControl>(main, "syncListControl1").Tag).TheList;
+				Assert.Equal(1, saved.Count);
+				Assert.Equal(Path.Combine(desk, "a.txt"), saved[0].LocationOnDesktop);
+				Assert.Equal("\\My Documents\\a.txt", saved[0].LocationOnDevice);
+				Assert.Equal("a.txt", TestApp.Field<ListView>(TestApp.Field<SyncListControl>(main, "syncListControl1"), "listView1").Items[0].Text);
+			});
 		}
 
 		[Fact]
@@ -98,6 +102,33 @@ namespace MightySync.Tests
 
 				TestApp.Field<ToolStripMenuItem>(list, "smallListToolStripMenuItem").PerformClick();
 				Assert.Equal(View.List, TestApp.Field<ListView>(list, "listView1").View);
+			});
+			MightySync.Properties.Settings.Default.Reset();
+		}
+
+		[Fact]
+		public void ADocumentToBeConvertedGetsTheTargetName()
+		{
+			TestApp.Fresh();
+			string desk = TestApp.NewFolder();
+			File.WriteAllText(Path.Combine(desk, "Report.doc"), "report");
+			MightySync.Properties.Settings.Default.ConvertDocToRTF = true;
+			TestApp.Run(new string[0], delegate(Main main)
+			{
+				SyncListControl list = TestApp.Field<SyncListControl>(main, "syncListControl1");
+				TestApp.WhenShown("SyncListManager", delegate(Form dlg)
+				{
+					FileExplorer_Desktop desktop = TestApp.Field<FileExplorer_Desktop>(dlg, "DesktopExplorer");
+					desktop.Explore(desk);
+					TestApp.Field<ListView>(desktop, "listView1").Items[0].Selected = true;
+					TestApp.Field<Button>(dlg, "btSyncToPocketPC").PerformClick();
+					TestApp.Field<Button>(dlg, "btFinished").PerformClick();
+				});
+				list.tsbAddFiles_Click(null, EventArgs.Empty);
+
+				SyncItem item = ((SyncElement)list.Tag).TheList[0];
+				Assert.Equal("\\My Documents\\Report.rtf", item.LocationOnDevice);
+				Assert.Equal(Conversions.ConversionType.DOC_To_RTF, item.ConversionType);
 			});
 			MightySync.Properties.Settings.Default.Reset();
 		}

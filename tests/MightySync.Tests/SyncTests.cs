@@ -246,6 +246,11 @@ namespace MightySync.Tests
 			Settings.Default.ShowWordWarning = false;
 			Assert.Equal(Conversions.ConversionType.DOC_To_PSW, Conversions.EvaluateFileForConversion("a.doc"));
 			Assert.Equal(Conversions.ConversionType.PSW_To_DOC, Conversions.EvaluateFileForConversion("a.psw"));
+
+			string warning = null;
+			TestApp.WhenShown("MessageBoxForm", delegate(Form box) { warning = box.Text; box.DialogResult = DialogResult.OK; });
+			Assert.Equal(Conversions.ConversionType.NoConversion, Conversions.EvaluateFileForConversion("a.pxl"));
+			Assert.Equal("No Conversion Available", warning);
 			Settings.Default.Reset();
 		}
 

@@ -273,11 +273,14 @@ namespace MightySync
 			this.tsbGo});
 			this.toolStrip2.Location = new System.Drawing.Point(0, 25);
 			this.toolStrip2.Name = "toolStrip2";
+			this.toolStrip2.Padding = new System.Windows.Forms.Padding(0);
 			this.toolStrip2.Size = new System.Drawing.Size(400, 25);
 			this.toolStrip2.TabIndex = 1;
 			// 
 			// tstbAddress
 			// 
+			this.tstbAddress.AutoSize = false;
+			this.tstbAddress.Margin = new System.Windows.Forms.Padding(0);
 			this.tstbAddress.Name = "tstbAddress";
 			this.tstbAddress.Size = new System.Drawing.Size(300, 25);
 			// 
@@ -286,6 +289,7 @@ namespace MightySync
 			this.tsbGo.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
 			this.tsbGo.Image = global::MightySync.Properties.Resources.GoLtrHS;
 			this.tsbGo.ImageTransparentColor = System.Drawing.Color.Magenta;
+			this.tsbGo.Margin = new System.Windows.Forms.Padding(0);
 			this.tsbGo.Name = "tsbGo";
 			this.tsbGo.Size = new System.Drawing.Size(42, 22);
 			this.tsbGo.Text = "Go";

@@ -206,7 +206,8 @@ namespace MightySync.Tests
 					FileExplorer_Device device = TestApp.Field<FileExplorer_Device>(dlg, "DeviceExplorer");
 					ListView deviceRows = TestApp.Field<ListView>(device, "listView1");
 					Assert.Equal("\\My Documents", device.CurrentPath);
-					device.Explore("\\My Documents\\Projects");
+					TestApp.Field<ToolStripTextBox>(device, "tstbAddress").Text = "\\My Documents\\Projects";
+					TestApp.Field<ToolStripButton>(device, "tsbGo").PerformClick();
 					Assert.Equal("Plan.txt", deviceRows.Items[0].Text);
 					TestApp.Field<ToolStripButton>(device, "toolStripButton3").PerformClick();
 					Assert.Equal("\\My Documents", device.CurrentPath);
@@ -220,7 +221,9 @@ namespace MightySync.Tests
 
 					FileExplorer_Desktop desktop = TestApp.Field<FileExplorer_Desktop>(dlg, "DesktopExplorer");
 					ListView rows = TestApp.Field<ListView>(desktop, "listView1");
-					desktop.Explore(Path.Combine(desk, "Sub"));
+					TestApp.Field<ToolStripTextBox>(desktop, "tstbAddress").Text = Path.Combine(desk, "Sub");
+					TestApp.Field<ToolStripButton>(desktop, "tsbGo").PerformClick();
+					Assert.Equal(Path.Combine(desk, "Sub"), desktop.CurrentPath);
 					TestApp.Field<ToolStripButton>(desktop, "toolStripButton3").PerformClick();
 					Assert.Equal(desk, desktop.CurrentPath);
 					Assert.Equal(new string[] { "Sub", "b.txt", "a.txt" }, Texts(rows));

@@ -210,16 +210,20 @@ namespace MightySync.Tests
 				EventHandler answer = null;
 				answer = delegate(object sender, EventArgs e)
 				{
-					foreach (Form form in Application.OpenForms)
+					// The prompt runs on the sync thread, so the loops of both threads raise Idle.
+					lock (prompts)
 					{
-						FileDeletePrompt prompt = form as FileDeletePrompt;
-						if (prompt != null && prompt.Visible && !prompts.Contains(prompt))
+						foreach (Form form in Application.OpenForms)
 						{
-							prompts.Add(prompt);
-							Assert.Equal("a.txt", prompt.lbFilename.Text);
-							prompt.rbDelete.Checked = true;
-							prompt.DialogResult = DialogResult.OK;
-							return;
+							FileDeletePrompt prompt = form as FileDeletePrompt;
+							if (prompt != null && prompt.Visible && !prompts.Contains(prompt))
+							{
+								prompts.Add(prompt);
+								Assert.Equal("a.txt", prompt.lbFilename.Text);
+								prompt.rbDelete.Checked = true;
+								prompt.DialogResult = DialogResult.OK;
+								return;
+							}
 						}
 					}
 				};

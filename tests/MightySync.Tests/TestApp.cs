@@ -114,12 +114,20 @@ namespace MightySync.Tests
 		public static void WhenShown(string formType, Action<Form> action)
 		{
 			EventHandler idle = null;
+			bool[] bDone = new bool[1];
 			idle = delegate(object sender, EventArgs e)
 			{
 				foreach (Form form in ToList(Application.OpenForms))
 				{
 					if (form.GetType().Name == formType && form.Visible)
 					{
+						// The sync thread's dialogs raise Idle on that thread as well.
+						lock (bDone)
+						{
+							if (bDone[0])
+								return;
+							bDone[0] = true;
+						}
 						Application.Idle -= idle;
 						action(form);
 						return;

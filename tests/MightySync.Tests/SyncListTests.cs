@@ -18,6 +18,26 @@ namespace MightySync.Tests
 			return item;
 		}
 
+		/// <summary>
+		/// Add, then in Manage Sync: the desktop folder, its first file to the device, Finished.
+		/// Gives the dialog's title.
+		/// </summary>
+		static string AddFirstDesktopFile(SyncListControl list, string desk)
+		{
+			string title = null;
+			TestApp.WhenShown("SyncListManager", delegate(Form dlg)
+			{
+				title = dlg.Text;
+				FileExplorer_Desktop desktop = TestApp.Field<FileExplorer_Desktop>(dlg, "DesktopExplorer");
+				desktop.Explore(desk);
+				TestApp.Field<ListView>(desktop, "listView1").Items[0].Selected = true;
+				TestApp.Field<Button>(dlg, "btSyncToPocketPC").PerformClick();
+				TestApp.Field<Button>(dlg, "btFinished").PerformClick();
+			});
+			list.tsbAddFiles_Click(null, EventArgs.Empty);
+			return title;
+		}
+
 		static void ClickColumn(ListView list, int column)
 		{
 			typeof(ListView).GetMethod("OnColumnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { new ColumnClickEventArgs(column) });
@@ -33,19 +53,7 @@ namespace MightySync.Tests
 			TestApp.Run(new string[0], delegate(Main main)
 			{
 				SyncListControl list = TestApp.Field<SyncListControl>(main, "syncListControl1");
-				string title = null;
-				TestApp.WhenShown("SyncListManager", delegate(Form dlg)
-				{
-					title = dlg.Text;
-					FileExplorer_Desktop desktop = TestApp.Field<FileExplorer_Desktop>(dlg, "DesktopExplorer");
-					desktop.Explore(desk);
-					TestApp.Field<ListView>(desktop, "listView1").Items[0].Selected = true;
-					TestApp.Field<Button>(dlg, "btSyncToPocketPC").PerformClick();
-					TestApp.Field<Button>(dlg, "btFinished").PerformClick();
-				});
-				list.tsbAddFiles_Click(null, EventArgs.Empty);
-
-				Assert.Equal("Manage Sync: My Sync List", title);
+				Assert.Equal("Manage Sync: My Sync List", AddFirstDesktopFile(list, desk));
 				Assert.Equal("a.txt", TestApp.Field<ListView>(list, "listView1").Items[0].Text);
 			});
 
@@ -116,15 +124,7 @@ namespace MightySync.Tests
 			TestApp.Run(new string[0], delegate(Main main)
 			{
 				SyncListControl list = TestApp.Field<SyncListControl>(main, "syncListControl1");
-				TestApp.WhenShown("SyncListManager", delegate(Form dlg)
-				{
-					FileExplorer_Desktop desktop = TestApp.Field<FileExplorer_Desktop>(dlg, "DesktopExplorer");
-					desktop.Explore(desk);
-					TestApp.Field<ListView>(desktop, "listView1").Items[0].Selected = true;
-					TestApp.Field<Button>(dlg, "btSyncToPocketPC").PerformClick();
-					TestApp.Field<Button>(dlg, "btFinished").PerformClick();
-				});
-				list.tsbAddFiles_Click(null, EventArgs.Empty);
+				AddFirstDesktopFile(list, desk);
 
 				SyncItem item = ((SyncElement)list.Tag).TheList[0];
 				Assert.Equal("\\My Documents\\Report.rtf", item.LocationOnDevice);

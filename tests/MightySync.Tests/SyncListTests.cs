@@ -219,8 +219,16 @@ namespace MightySync.Tests
 					TestApp.Field<ToolStripButton>(device, "tsbDelete").PerformClick();
 					Assert.False(File.Exists(Path.Combine(Environment.GetEnvironmentVariable("RAPI_DEVICE_ROOT"), "My Documents", "Notes.txt")));
 
+					TreeView deviceTree = TestApp.Field<TreeView>(device, "tvFolders");
+					Assert.Contains("My Documents", new List<string>(Texts(deviceTree.Nodes)));
+
 					FileExplorer_Desktop desktop = TestApp.Field<FileExplorer_Desktop>(dlg, "DesktopExplorer");
 					ListView rows = TestApp.Field<ListView>(desktop, "listView1");
+					TreeView tree = TestApp.Field<TreeView>(desktop, "tvFolders");
+					Assert.Equal(Environment.GetFolderPath(Environment.SpecialFolder.Personal), ((ExplorerTreeNode)tree.Nodes[0]).AccessPath);
+					ExplorerTreeNode drive = (ExplorerTreeNode)tree.Nodes[1];
+					drive.Expand();
+					Assert.Contains("tmp", new List<string>(Texts(drive.Nodes)));
 					TestApp.Field<ToolStripTextBox>(desktop, "tstbAddress").Text = Path.Combine(desk, "Sub");
 					TestApp.Field<ToolStripButton>(desktop, "tsbGo").PerformClick();
 					Assert.Equal(Path.Combine(desk, "Sub"), desktop.CurrentPath);
@@ -248,6 +256,14 @@ namespace MightySync.Tests
 				});
 				TestApp.Field<SyncListControl>(main, "syncListControl1").tsbAddFiles_Click(null, EventArgs.Empty);
 			});
+		}
+
+		static string[] Texts(TreeNodeCollection nodes)
+		{
+			List<string> texts = new List<string>();
+			foreach (TreeNode node in nodes)
+				texts.Add(node.Text);
+			return texts.ToArray();
 		}
 
 		static string[] Texts(ListView list)

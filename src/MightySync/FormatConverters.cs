@@ -7,7 +7,8 @@ namespace MightySync
 	{
 		/// <summary>
 		/// Opens the source in Word and saves it under the target name in targetFormat. The
-		/// source is opened read-only and left as it was.
+		/// source is opened read-only and left as it was; Word recognises the source's format
+		/// itself, so sourceFormat, which the callers give, is not needed to open it.
 		/// </summary>
 		public static void ConvertWordDocument(string sourceFile, string targetFile, WdSaveFormat targetFormat, WdSaveFormat sourceFormat)
 		{

@@ -271,6 +271,16 @@ namespace MightySync
                             string thisFolder = desk_file.Substring(desk_file.LastIndexOf(deskFolder.Replace('\\', Path.DirectorySeparatorChar)), desk_file.Length - desk_file.LastIndexOf(deskFolder.Replace('\\', Path.DirectorySeparatorChar)));
                             newItem.LocationOnDevice = item.LocationOnDevice.Substring(0, item.LocationOnDevice.LastIndexOf(deskFolder)) + thisFolder.Replace(Path.DirectorySeparatorChar, '\\');
 
+                            //files that are on the device too were gathered by the device pass
+                            bool bOnDevice = false;
+                            foreach (string dev_file in lstFiles)
+                            {
+                                if (String.Compare(dev_file, newItem.LocationOnDevice, true) == 0)
+                                    bOnDevice = true;
+                            }
+                            if (bOnDevice)
+                                continue;
+
                             newItem.TimeStamp = Utils.GenerateTimeStampLocal(desk_file);
                             newItem.IsFolder = false;
                             newItem.NewFile = (FindInManifest(newItem) != null ? false : true);

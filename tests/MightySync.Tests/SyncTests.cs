@@ -172,6 +172,36 @@ namespace MightySync.Tests
 			Assert.True(File.Exists(Path.Combine(desk, "Projects", "Plan.txt")));
 		}
 
+		[Fact]
+		public void AFileChangedOnBothSidesOfAFolderAsksOnce()
+		{
+			Start();
+			Directory.CreateDirectory(Path.Combine(desk, "Docs"));
+			File.WriteAllText(Path.Combine(desk, "Docs", "inner.txt"), "first");
+			int asked = 0;
+
+			TestApp.Run(new string[0], delegate(Main main)
+			{
+				SyncItem folder = AddFile(main, "Docs", SyncItem.eSyncType.Any);
+				folder.IsFolder = true;
+				Sync(main);
+
+				Write(OnDevice(Path.Combine("Docs", "inner.txt")), "device edit", 7200);
+				Write(Path.Combine(desk, "Docs", "inner.txt"), "desktop edit", 7000);
+				EventHandler answer = TestApp.WhenEachShown("ConflictResolveDlg", delegate(Form form)
+				{
+					asked++;
+					((ConflictResolveDlg)form).rbDeviceFile.Checked = true;
+					form.DialogResult = DialogResult.OK;
+				});
+				Sync(main);
+				Application.Idle -= answer;
+			});
+
+			Assert.Equal(1, asked);
+			Assert.Equal("device edit", File.ReadAllText(Path.Combine(desk, "Docs", "inner.txt")));
+		}
+
 		[Theory]
 		[InlineData(0, false, true)]
 		[InlineData(1, true, true)]
@@ -207,27 +237,14 @@ namespace MightySync.Tests
 				Sync(main);
 				File.Delete(OnDevice("a.txt"));
 				Settings.Default.FileDeleteOption = 3;
-				EventHandler answer = null;
-				answer = delegate(object sender, EventArgs e)
+				EventHandler answer = TestApp.WhenEachShown("FileDeletePrompt", delegate(Form form)
 				{
-					// The prompt runs on the sync thread, so the loops of both threads raise Idle.
-					lock (prompts)
-					{
-						foreach (Form form in Application.OpenForms)
-						{
-							FileDeletePrompt prompt = form as FileDeletePrompt;
-							if (prompt != null && prompt.Visible && !prompts.Contains(prompt))
-							{
-								prompts.Add(prompt);
-								Assert.Equal("a.txt", prompt.lbFilename.Text);
-								prompt.rbDelete.Checked = true;
-								prompt.DialogResult = DialogResult.OK;
-								return;
-							}
-						}
-					}
-				};
-				Application.Idle += answer;
+					FileDeletePrompt prompt = (FileDeletePrompt)form;
+					prompts.Add(prompt);
+					Assert.Equal("a.txt", prompt.lbFilename.Text);
+					prompt.rbDelete.Checked = true;
+					prompt.DialogResult = DialogResult.OK;
+				});
 				Sync(main);
 				Application.Idle -= answer;
 			});

@@ -138,6 +138,33 @@ namespace MightySync.Tests
 		}
 
 		/// <summary>
+		/// Runs the action once on each form of that type that is shown, until the returned handler
+		/// is taken from Application.Idle.
+		/// </summary>
+		public static EventHandler WhenEachShown(string formType, Action<Form> action)
+		{
+			List<Form> seen = new List<Form>();
+			EventHandler idle = delegate(object sender, EventArgs e)
+			{
+				// The sync thread's dialogs raise Idle on that thread as well.
+				lock (seen)
+				{
+					foreach (Form form in ToList(Application.OpenForms))
+					{
+						if (form.GetType().Name == formType && form.Visible && !seen.Contains(form))
+						{
+							seen.Add(form);
+							action(form);
+							return;
+						}
+					}
+				}
+			};
+			Application.Idle += idle;
+			return idle;
+		}
+
+		/// <summary>
 		/// Gives the answer to the next message box.
 		/// </summary>
 		public static void Answer(DialogResult answer)

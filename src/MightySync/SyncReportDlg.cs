@@ -828,6 +828,7 @@ namespace MightySync
         FileSyncFlags DetermineFileLocation(SyncItem item)
         {
             FileSyncFlags fsf = FileSyncFlags.FL_NotFound;
+            item.bShouldDelete = false;
 
             System.IO.FileInfo fi = new System.IO.FileInfo(item.LocationOnDesktop);
 

@@ -225,6 +225,33 @@ namespace MightySync.Tests
 		}
 
 		[Fact]
+		public void AFileRestoredAfterADeleteSyncsItsLaterEdits()
+		{
+			Start();
+			File.WriteAllText(Path.Combine(desk, "a.txt"), "a");
+
+			TestApp.Run(new string[0], delegate(Main main)
+			{
+				AddFile(main, "a.txt", SyncItem.eSyncType.Any);
+				Sync(main);
+				File.Delete(OnDevice("a.txt"));
+				Settings.Default.FileDeleteOption = 1;
+				Sync(main);
+
+				Write(Path.Combine(desk, "a.txt"), "edited", -60);
+				EventHandler answer = TestApp.WhenEachShown("ConflictResolveDlg", delegate(Form form)
+				{
+					((ConflictResolveDlg)form).rbDesktopFile.Checked = true;
+					form.DialogResult = DialogResult.OK;
+				});
+				Sync(main);
+				Application.Idle -= answer;
+			});
+
+			Assert.Equal("edited", File.ReadAllText(OnDevice("a.txt")));
+		}
+
+		[Fact]
 		public void AskingAboutADeletedFileAsksOnce()
 		{
 			Start();

@@ -130,6 +130,7 @@ namespace MightySync
             this.tsbView.Size = new System.Drawing.Size(45, 33);
             this.tsbView.Text = "View";
             this.tsbView.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
+            this.tsbView.Visible = false;
             // 
             // smallListToolStripMenuItem
             // 
@@ -137,28 +138,24 @@ namespace MightySync
             this.smallListToolStripMenuItem.Name = "smallListToolStripMenuItem";
             this.smallListToolStripMenuItem.Size = new System.Drawing.Size(138, 22);
             this.smallListToolStripMenuItem.Text = "Small List";
-            this.smallListToolStripMenuItem.Click += new System.EventHandler(this.smallListToolStripMenuItem_Click);
             // 
             // largeListToolStripMenuItem
             // 
             this.largeListToolStripMenuItem.Name = "largeListToolStripMenuItem";
             this.largeListToolStripMenuItem.Size = new System.Drawing.Size(138, 22);
             this.largeListToolStripMenuItem.Text = "Large List";
-            this.largeListToolStripMenuItem.Click += new System.EventHandler(this.largeListToolStripMenuItem_Click);
             // 
             // detailsToolStripMenuItem
             // 
             this.detailsToolStripMenuItem.Name = "detailsToolStripMenuItem";
             this.detailsToolStripMenuItem.Size = new System.Drawing.Size(138, 22);
             this.detailsToolStripMenuItem.Text = "Details";
-            this.detailsToolStripMenuItem.Click += new System.EventHandler(this.detailsToolStripMenuItem_Click);
             // 
             // thumbnailsToolStripMenuItem
             // 
             this.thumbnailsToolStripMenuItem.Name = "thumbnailsToolStripMenuItem";
             this.thumbnailsToolStripMenuItem.Size = new System.Drawing.Size(138, 22);
             this.thumbnailsToolStripMenuItem.Text = "Thumbnails";
-            this.thumbnailsToolStripMenuItem.Click += new System.EventHandler(this.thumbnailsToolStripMenuItem_Click);
             // 
             // listView1
             // 
@@ -507,26 +504,6 @@ namespace MightySync
                 removedList.Clear();
             }
         }
-        private void smallListToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-            listView1.View = View.List;
-        }
-
-        private void largeListToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-            listView1.View = View.Tile;
-        }
-
-        private void detailsToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-            listView1.View = View.Details;
-        }
-
-        private void thumbnailsToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-            listView1.View = View.LargeIcon;
-        }
-
         private void SyncListControl_Resize(object sender, EventArgs e)
         {
             int width = this.listView1.ClientRectangle.Width;

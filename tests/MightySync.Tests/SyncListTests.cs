@@ -96,7 +96,7 @@ namespace MightySync.Tests
 		}
 
 		[Fact]
-		public void TheInfoPanelStartsAsDisplayInfoSaysAndTheViewMenuChangesTheList()
+		public void TheInfoPanelStartsAsDisplayInfoSaysAndItsButtonShowsIt()
 		{
 			TestApp.Fresh();
 			MightySync.Properties.Settings.Default.DisplayInfo = false;
@@ -107,9 +107,6 @@ namespace MightySync.Tests
 				Assert.True(split.Panel2Collapsed);
 				TestApp.Field<ToolStripButton>(list, "tsbCollapseInfo").PerformClick();
 				Assert.False(split.Panel2Collapsed);
-
-				TestApp.Field<ToolStripMenuItem>(list, "smallListToolStripMenuItem").PerformClick();
-				Assert.Equal(View.List, TestApp.Field<ListView>(list, "listView1").View);
 			});
 			MightySync.Properties.Settings.Default.Reset();
 		}

@@ -38,6 +38,17 @@ namespace MightySync.Tests
 			desk = TestApp.NewFolder();
 		}
 
+		/// <summary>
+		/// a.txt synced once, then its device copy deleted and the delete option set.
+		/// </summary>
+		void SyncThenDeleteOnDevice(Main main, int option)
+		{
+			AddFile(main, "a.txt", SyncItem.eSyncType.Any);
+			Sync(main);
+			File.Delete(OnDevice("a.txt"));
+			Settings.Default.FileDeleteOption = option;
+		}
+
 		static void Write(string path, string text, int secondsAgo)
 		{
 			File.WriteAllText(path, text);
@@ -213,10 +224,7 @@ namespace MightySync.Tests
 
 			TestApp.Run(new string[0], delegate(Main main)
 			{
-				AddFile(main, "a.txt", SyncItem.eSyncType.Any);
-				Sync(main);
-				File.Delete(OnDevice("a.txt"));
-				Settings.Default.FileDeleteOption = option;
+				SyncThenDeleteOnDevice(main, option);
 				Sync(main);
 			});
 
@@ -232,10 +240,7 @@ namespace MightySync.Tests
 
 			TestApp.Run(new string[0], delegate(Main main)
 			{
-				AddFile(main, "a.txt", SyncItem.eSyncType.Any);
-				Sync(main);
-				File.Delete(OnDevice("a.txt"));
-				Settings.Default.FileDeleteOption = 1;
+				SyncThenDeleteOnDevice(main, 1);
 				Sync(main);
 
 				Write(Path.Combine(desk, "a.txt"), "edited", -60);
@@ -260,10 +265,7 @@ namespace MightySync.Tests
 
 			TestApp.Run(new string[0], delegate(Main main)
 			{
-				AddFile(main, "a.txt", SyncItem.eSyncType.Any);
-				Sync(main);
-				File.Delete(OnDevice("a.txt"));
-				Settings.Default.FileDeleteOption = 3;
+				SyncThenDeleteOnDevice(main, 3);
 				EventHandler answer = TestApp.WhenEachShown("FileDeletePrompt", delegate(Form form)
 				{
 					FileDeletePrompt prompt = (FileDeletePrompt)form;

@@ -114,10 +114,10 @@ namespace MightySync
 				string file_path = item.LocationOnDevice;
 				string tmp_path = Application.UserAppDataPath + Path.DirectorySeparatorChar + file_path.Substring(file_path.LastIndexOf('\\') + 1, file_path.Length - file_path.LastIndexOf('\\') - 1);
 				tmp_path = tmp_path.Substring(0, tmp_path.LastIndexOf('.'));
-				tmp_path += ".rtf";
+				tmp_path += ".doc";
 
 				FormatConverters.ConvertWordDocument(file_path, tmp_path,
-				Word.WdSaveFormat.wdFormatRTF,
+				Word.WdSaveFormat.wdFormatDocument,
 				Word.WdSaveFormat.wdFormatRTF);
 
 				item.TemporaryFileOnDevice = tmp_path;

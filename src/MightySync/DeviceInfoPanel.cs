@@ -222,6 +222,7 @@ namespace MightySync
 					string DeviceName;
 					DeviceName = (string)keyIdent.GetValue("Name");
 					this.lbDeviceName.Text = DeviceName;
+					keyIdent.Close();
 				}
 
 				// The owner is read from HKCU\ControlPanel\Owner, Name. A missing key at either
@@ -239,7 +240,9 @@ namespace MightySync
 						Owner = (string)keyOuter.GetValue("Name");
 
 						this.lbOwner.Text = Owner;
+						keyOuter.Close();
 					}
+					keyIdent.Close();
 
 				}
 
@@ -275,7 +278,7 @@ namespace MightySync
 
 			// The text is rebuilt even when the label is hidden, so it is current as soon as
 			// HasSynced turns true.
-			this.lbLastSync.Text = String.Format("{0}\n\r{1}\n\r{2}",
+			this.lbLastSync.Text = String.Format("{0}\r\n{1}\r\n{2}",
 				Settings.Default.LastSyncList, d.ToString("F"), Utils.FormatFriendlyDate(d));
 			
 			// Any DaysLeft value other than 65261 shows the trial label.

@@ -14,13 +14,13 @@ namespace MightySync
 
 		public ExplorerTreeView_Device() : base()
 		{
+			this.DoubleClick += new EventHandler(PocketPCExplorerTreeView_DoubleClick);
+			AfterSelect +=new TreeViewEventHandler(PocketPCExplorerTreeView_AfterSelect);
+			BeforeExpand +=new TreeViewCancelEventHandler(PocketPCExplorerTreeView_BeforeExpand);
+
 			InitializeComponent();
 		}
 
-		/// <summary>
-		/// Only this constructor wires the tree events; the parameterless one leaves expanding and
-		/// selecting inert.
-		/// </summary>
 		public ExplorerTreeView_Device(IContainer container)
 		{
 			///

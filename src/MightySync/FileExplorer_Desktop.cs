@@ -151,7 +151,7 @@ namespace MightySync
 				fileAccessTime = Directory.GetLastWriteTime(subdir);
 				if (!TimeZone.CurrentTimeZone.IsDaylightSavingTime(fileCreateTime))
 				{
-					strRow[2] = Utils.FormatDate(fileCreateTime.AddHours(1));
+					strRow[2] = Utils.FormatDate(fileCreateTime);
 				}
 				else
 				{
@@ -159,7 +159,7 @@ namespace MightySync
 				}
 				if (!TimeZone.CurrentTimeZone.IsDaylightSavingTime(fileAccessTime))
 				{
-					strRow[3] = Utils.FormatDate(fileAccessTime.AddHours(1));
+					strRow[3] = Utils.FormatDate(fileAccessTime);
 				}
 				else
 				{
@@ -186,7 +186,7 @@ namespace MightySync
 				fileAccessTime = Directory.GetLastWriteTime(file);
 				if (!TimeZone.CurrentTimeZone.IsDaylightSavingTime(fileCreateTime))
 				{
-					strRow[2] = Utils.FormatDate(fileCreateTime.AddHours(1));
+					strRow[2] = Utils.FormatDate(fileCreateTime);
 				}
 				else
 				{
@@ -194,7 +194,7 @@ namespace MightySync
 				}
 				if (!TimeZone.CurrentTimeZone.IsDaylightSavingTime(fileAccessTime))
 				{
-					strRow[3] = Utils.FormatDate(fileAccessTime.AddHours(1));
+					strRow[3] = Utils.FormatDate(fileAccessTime);
 				}
 				else
 				{
@@ -316,6 +316,9 @@ namespace MightySync
 		private void listView1_DoubleClick(object sender, EventArgs e)
 		{
 			if (listView1.SelectedItems.Count < 1)
+				return;
+
+			if (listView1.SelectedItems[0].Tag != null && listView1.SelectedItems[0].Tag.GetType() == typeof(GhostItem))
 				return;
 
 			// Only the first selected item is used. Files are ignored, and only folders are

@@ -368,11 +368,16 @@ namespace MightySync
             GettingInfoFromDevice = new Thread(new ThreadStart(ShowCommunicationDialog));
             GettingInfoFromDevice.Start();
 
-            if (bPopulateFolders == true)
-                this.tvFolders.Populate(@"\*.*");
-            PopulateRemote(path);
-            
-            this.DevicePopulateFinished.Set();
+            try
+            {
+                if (bPopulateFolders == true)
+                    this.tvFolders.Populate(@"\*.*");
+                PopulateRemote(path);
+            }
+            finally
+            {
+                this.DevicePopulateFinished.Set();
+            }
 
             // Brings this window forward again after the communication dialog.
             Win32.SetForegroundWindow(this.Handle);
@@ -433,16 +438,13 @@ namespace MightySync
                     createTime = file.CreateTime;
                     lastWriteTime = file.LastWriteTime;
 
-                    // Dates outside the PC's daylight-saving period are shown one hour later;
-                    // dates inside it are unchanged. For example, 10:00 on a winter date shows as
-                    // 11:00.
                     if (TimeZone.CurrentTimeZone.IsDaylightSavingTime(createTime) == false)
-                        subitems[2] = Utils.FormatDate(createTime.AddHours(1));
+                        subitems[2] = Utils.FormatDate(createTime);
                     else
                         subitems[2] = Utils.FormatDate(createTime);
 
                     if (TimeZone.CurrentTimeZone.IsDaylightSavingTime(lastWriteTime) == false)
-                        subitems[3] = Utils.FormatDate(lastWriteTime.AddHours(1));
+                        subitems[3] = Utils.FormatDate(lastWriteTime);
                     else
                         subitems[3] = Utils.FormatDate(lastWriteTime);
 

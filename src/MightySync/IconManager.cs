@@ -142,11 +142,17 @@ namespace MightySync
                     Shell.DestroyIcon(sicon.Handle);
 
                     Icon licon = ShellIcon.GetLargeIcon(path);
+                    // Without a large icon the small one stands in, so both lists keep the same
+                    // indices.
                     if (licon != null)
+                    {
                         ilLargeIcons.Images.Add(licon);
+                        Shell.DestroyIcon(licon.Handle);
+                    }
+                    else
+                        ilLargeIcons.Images.Add(ilSmallIcons.Images[ilSmallIcons.Images.Count - 1]);
                     SystemIconsHash.Add(toAdd, ilSmallIcons.Images.Count - 1);
 
-                    Shell.DestroyIcon(licon.Handle);
                     return (int)SystemIconsHash[toAdd];
                 }
 
@@ -173,8 +179,12 @@ namespace MightySync
 
                 Icon licon = ShellIcon.GetLargeIcon(path);
                 if (licon != null)
+                {
                     ilLargeIcons.Images.Add(licon);
-                Shell.DestroyIcon(licon.Handle);
+                    Shell.DestroyIcon(licon.Handle);
+                }
+                else
+                    ilLargeIcons.Images.Add(ilSmallIcons.Images[ilSmallIcons.Images.Count - 1]);
 
                 // Hashtable keys are case-sensitive here, so ".TXT" and ".txt" get separate
                 // entries.
@@ -190,7 +200,8 @@ namespace MightySync
         }
 
         /// <summary>
-        /// If the small icon is missing nothing is added. The hash records the small-list index.
+        /// If the small icon is missing nothing is added. The hash records the small-list index;
+        /// without a large icon the small one stands in, so both lists keep the same indices.
         /// </summary>
         void AddSystemIcon(String name, ShellIcon.IconTypes iconType)
         {
@@ -200,9 +211,10 @@ namespace MightySync
             ilSmallIcons.Images.Add(icon);
             SystemIconsHash.Add(name, ilSmallIcons.Images.Count - 1);
 
+            Icon small = icon;
             icon = ShellIcon.GetShellIcon(iconType, true);
             if (icon == null)
-                return;
+                icon = small;
             ilLargeIcons.Images.Add(icon);
         }
 

@@ -63,18 +63,26 @@ namespace MightySync
         {
             Bitmap source = null, target = null;
 
-            switch (format)
+            try
             {
-                case TargetFormat.VGA:
-                    source = new Bitmap(sourceFile);
-                    target = ResizeBitmap(source, 640, 480);
-                    target.Save(targetFile);
-                    break;
-                case TargetFormat.QVGA:
-                    source = new Bitmap(sourceFile);
-                    target = ResizeBitmap(source, 320, 240);
-                    target.Save(targetFile);
-                    break;
+                switch (format)
+                {
+                    case TargetFormat.VGA:
+                        source = new Bitmap(sourceFile);
+                        target = ResizeBitmap(source, 640, 480);
+                        target.Save(targetFile);
+                        break;
+                    case TargetFormat.QVGA:
+                        source = new Bitmap(sourceFile);
+                        target = ResizeBitmap(source, 320, 240);
+                        target.Save(targetFile);
+                        break;
+                }
+            }
+            finally
+            {
+                if (target != null)
+                    target.Dispose();
             }
         }
     }

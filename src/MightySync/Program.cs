@@ -90,7 +90,7 @@ namespace MightySync
             Process[] processes = Process.GetProcessesByName(current.ProcessName);
             foreach (Process process in processes)
             {
-                if (process.Id != current.Id && Assembly.GetExecutingAssembly().Location.Replace("/", "\\") == current.MainModule.FileName)
+                if (process.Id != current.Id && Assembly.GetExecutingAssembly().Location.Replace("/", "\\") == process.MainModule.FileName)
                 {
                     return process;
                 }

@@ -26,9 +26,11 @@ namespace MightySync
 		public static string GetDeviceName()
 		{
 			CERegistryKey key = CERegistry.LocalMachine.OpenSubKey("Ident");
-			if (key == null || key.GetValue("Name") == null)
+			if (key == null)
 				return "";
-			return (string)key.GetValue("Name");
+			string name = (string)key.GetValue("Name");
+			key.Close();
+			return name == null ? "" : name;
 		}
 	}
 }

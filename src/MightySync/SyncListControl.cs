@@ -356,6 +356,7 @@ namespace MightySync
                     }
                 }
                 Main.PreventSync = false;
+                add.Dispose();
             }
             
         }

@@ -397,6 +397,7 @@ namespace MightySync
             {
                 string DeviceName = (string)key.GetValue("Name");
                 this.lbDeviceName.Text = DeviceName;
+                key.Close();
             }
 
             // Set up the desktop explorer
@@ -654,9 +655,8 @@ namespace MightySync
 
             foreach (ListViewItem item in DesktopExplorer.CurrentSelection)
             {
-                // The whole loop returns on the first ghost entry, so a selection mixing real and
-                // ghost items adds nothing, not even the real items before it.
-                if (item.Tag.GetType() == typeof(GhostItem)) return;
+                // Ghost entries are already queued, so only the real items are added.
+                if (item.Tag.GetType() == typeof(GhostItem)) continue;
                 args.Data.FileList.Add((string)item.Tag);
             }
 
@@ -675,7 +675,7 @@ namespace MightySync
 
             foreach (ListViewItem item in DeviceExplorer.CurrentSelection)
             {
-                if (item.Tag.GetType() == typeof(GhostItem)) return;
+                if (item.Tag.GetType() == typeof(GhostItem)) continue;
                 args.Data.FileList.Add((string)item.Tag);
             }
 

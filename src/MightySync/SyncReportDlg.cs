@@ -662,7 +662,7 @@ namespace MightySync
 
                 //now we can do the conversion
                 FormatConverters.ConvertWordDocument(item.LocationOnDesktop, userTempFileRTF, WdSaveFormat.wdFormatRTF, WdSaveFormat.wdFormatRTF);
-                FormatConverters.ConvertWordDocument(userTempFileRTF, userTempFile, WdSaveFormat.wdFormatRTF, WdSaveFormat.wdFormatRTF);
+                FormatConverters.ConvertWordDocument(userTempFileRTF, userTempFile, WdSaveFormat.wdFormatDocument, WdSaveFormat.wdFormatRTF);
 
                 //cleanup
                 System.IO.File.Delete(userTempFileRTF);
@@ -960,9 +960,8 @@ namespace MightySync
                                     "Please close any application on the device that may be using this file.\n" +
                                     "This file will be skipped.", "Attention", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
-                // Returning FL_NotFound here sends the caller to the plain timestamp comparison
-                // rather than skipping the file outright.
-                return FileSyncFlags.FL_NotFound;
+                // The file counts as unchanged, so it is skipped this sync, as the message says.
+                return FileSyncFlags.FL_Unchanged;
             }
             //this is the big determination part
             //now determine if the device version is newer than the desktop version
@@ -1127,9 +1126,8 @@ namespace MightySync
                 //get the manifest
                 System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(SyncManifest));
                 CurrentManifest = new SyncManifest();
-                System.IO.TextReader reader = new System.IO.StreamReader(locFileName);
-                CurrentManifest = (SyncManifest)serializer.Deserialize(reader);
-                reader.Close();
+                using (System.IO.TextReader reader = new System.IO.StreamReader(locFileName))
+                    CurrentManifest = (SyncManifest)serializer.Deserialize(reader);
             }
             catch
             {
@@ -1211,6 +1209,7 @@ namespace MightySync
                         {
                             bConvert = false;
                         }
+                        TempBMP.Dispose();
                     }
 
                     if (bConvert)

@@ -28,7 +28,7 @@ namespace MightySync
 			}
 			catch
 			{
-				XmlSerializer serializer = new XmlSerializer(type);
+				XmlSerializer serializer = new XmlSerializer(type, new XmlRootAttribute(RootName));
 				XmlSerializers.Add(RootName,serializer);
 				return serializer;
 			}

@@ -84,6 +84,8 @@ namespace MightySync.Tests
 					DragEventArgs drop = new DragEventArgs(new DataObject(DragDropData.Format.Name, data), 8, 0, 0, DragDropEffects.All, DragDropEffects.Move);
 					typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(TestApp.Field<ListView>(desktop, "listView1"), new object[] { drop });
 					Assert.Equal("Will be added on sync", TestApp.Field<ListView>(desktop, "listView1").Items[0].SubItems[1].Text);
+					TestApp.Field<ListView>(desktop, "listView1").Items[0].Selected = true;
+					typeof(Control).GetMethod("OnDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(TestApp.Field<ListView>(desktop, "listView1"), new object[] { EventArgs.Empty });
 					TestApp.Field<Button>(dlg, "btFinished").PerformClick();
 				});
 				list.tsbAddFiles_Click(null, EventArgs.Empty);
@@ -195,6 +197,9 @@ namespace MightySync.Tests
 			Directory.CreateDirectory(Path.Combine(desk, "Sub"));
 			File.WriteAllText(Path.Combine(desk, "b.txt"), "b");
 			File.WriteAllText(Path.Combine(desk, "a.txt"), "a");
+			DateTime winter = new DateTime(2020, 1, 15, 10, 0, 0);
+			File.SetLastWriteTime(Path.Combine(desk, "a.txt"), winter);
+			File.SetLastWriteTime(Path.Combine(Environment.GetEnvironmentVariable("RAPI_DEVICE_ROOT"), "My Documents", "Projects", "Plan.txt"), winter);
 
 			TestApp.Run(new string[0], delegate(Main main)
 			{
@@ -206,6 +211,7 @@ namespace MightySync.Tests
 					TestApp.Field<ToolStripTextBox>(device, "tstbAddress").Text = "\\My Documents\\Projects";
 					TestApp.Field<ToolStripButton>(device, "tsbGo").PerformClick();
 					Assert.Equal("Plan.txt", deviceRows.Items[0].Text);
+					Assert.Equal(Utils.FormatDate(winter), deviceRows.Items[0].SubItems[3].Text);
 					TestApp.Field<ToolStripButton>(device, "toolStripButton3").PerformClick();
 					Assert.Equal("\\My Documents", device.CurrentPath);
 
@@ -232,6 +238,7 @@ namespace MightySync.Tests
 					TestApp.Field<ToolStripButton>(desktop, "toolStripButton3").PerformClick();
 					Assert.Equal(desk, desktop.CurrentPath);
 					Assert.Equal(new string[] { "Sub", "b.txt", "a.txt" }, Texts(rows));
+					Assert.Equal(Utils.FormatDate(winter), rows.Items[2].SubItems[3].Text);
 
 					ClickColumn(rows, 0);
 					Assert.Equal(new string[] { "a.txt", "b.txt", "Sub" }, Texts(rows));

@@ -231,16 +231,16 @@ namespace MightySync
 
 				if (keyIdent != null)
 				{
-					CERegistryKey keyOuter = keyIdent.OpenSubKey("Owner");
+					CERegistryKey keyOwner = keyIdent.OpenSubKey("Owner");
 
-					if (keyOuter != null)
+					if (keyOwner != null)
 					{
 						string Owner;
 
-						Owner = (string)keyOuter.GetValue("Name");
+						Owner = (string)keyOwner.GetValue("Name");
 
 						this.lbOwner.Text = Owner;
-						keyOuter.Close();
+						keyOwner.Close();
 					}
 					keyIdent.Close();
 

@@ -14,9 +14,9 @@ namespace MightySync
 
 		public ExplorerTreeView_Device() : base()
 		{
-			this.DoubleClick += new EventHandler(PocketPCExplorerTreeView_DoubleClick);
-			AfterSelect +=new TreeViewEventHandler(PocketPCExplorerTreeView_AfterSelect);
-			BeforeExpand +=new TreeViewCancelEventHandler(PocketPCExplorerTreeView_BeforeExpand);
+			this.DoubleClick += new EventHandler(ExplorerTreeView_Device_DoubleClick);
+			AfterSelect +=new TreeViewEventHandler(ExplorerTreeView_Device_AfterSelect);
+			BeforeExpand +=new TreeViewCancelEventHandler(ExplorerTreeView_Device_BeforeExpand);
 
 			InitializeComponent();
 		}
@@ -28,9 +28,9 @@ namespace MightySync
 			///
 			container.Add(this);
 			//
-			this.DoubleClick += new EventHandler(PocketPCExplorerTreeView_DoubleClick);
-			AfterSelect +=new TreeViewEventHandler(PocketPCExplorerTreeView_AfterSelect);
-			BeforeExpand +=new TreeViewCancelEventHandler(PocketPCExplorerTreeView_BeforeExpand);
+			this.DoubleClick += new EventHandler(ExplorerTreeView_Device_DoubleClick);
+			AfterSelect +=new TreeViewEventHandler(ExplorerTreeView_Device_AfterSelect);
+			BeforeExpand +=new TreeViewCancelEventHandler(ExplorerTreeView_Device_BeforeExpand);
 
 			//
 			// Required for Windows Form Designer support
@@ -42,7 +42,7 @@ namespace MightySync
 		/// Nodes are filled lazily when expanded, replacing the "dummy" placeholder that makes them
 		/// show an expand sign.
 		/// </summary>
-		private void PocketPCExplorerTreeView_BeforeExpand(object sender, TreeViewCancelEventArgs e)
+		private void ExplorerTreeView_Device_BeforeExpand(object sender, TreeViewCancelEventArgs e)
 		{
 			if (e.Node == null)
 				return;
@@ -51,13 +51,13 @@ namespace MightySync
 			PopulateNode(node);
 		}
 
-		private void PocketPCExplorerTreeView_AfterSelect(object sender, TreeViewEventArgs e)
+		private void ExplorerTreeView_Device_AfterSelect(object sender, TreeViewEventArgs e)
 		{
 			ExplorerTreeNode node = (ExplorerTreeNode) e.Node;
 			PopulateNode(node);
 		}
 
-		private void PocketPCExplorerTreeView_DoubleClick(object sender, EventArgs e)
+		private void ExplorerTreeView_Device_DoubleClick(object sender, EventArgs e)
 		{
 			if (this.SelectedNode == null)
 				return;

@@ -137,7 +137,7 @@ namespace MightySync
 
 			_CurrentPath = path;
 			listView1.Items.Clear();
-			DateTime fileCreateTime, fileAccessTime;
+			DateTime fileCreateTime, fileWriteTime;
 			long size = 0;
 
 			// Folders are added before files, so they appear first until a column sort is applied.
@@ -148,7 +148,7 @@ namespace MightySync
 				strRow[0] = subdir.Substring(subdir.LastIndexOf(Path.DirectorySeparatorChar) + 1, subdir.Length - subdir.LastIndexOf(Path.DirectorySeparatorChar) - 1);
 				strRow[1] = "";
 				fileCreateTime = Directory.GetCreationTime(subdir);
-				fileAccessTime = Directory.GetLastWriteTime(subdir);
+				fileWriteTime = Directory.GetLastWriteTime(subdir);
 				if (!TimeZone.CurrentTimeZone.IsDaylightSavingTime(fileCreateTime))
 				{
 					strRow[2] = Utils.FormatDate(fileCreateTime);
@@ -157,15 +157,15 @@ namespace MightySync
 				{
 					strRow[2] = Utils.FormatDate(fileCreateTime);
 				}
-				if (!TimeZone.CurrentTimeZone.IsDaylightSavingTime(fileAccessTime))
+				if (!TimeZone.CurrentTimeZone.IsDaylightSavingTime(fileWriteTime))
 				{
-					strRow[3] = Utils.FormatDate(fileAccessTime);
+					strRow[3] = Utils.FormatDate(fileWriteTime);
 				}
 				else
 				{
-					strRow[3] = Utils.FormatDate(fileAccessTime);
+					strRow[3] = Utils.FormatDate(fileWriteTime);
 				}
-				strRow[4] = Utils.FormatFriendlyDate(fileAccessTime);
+				strRow[4] = Utils.FormatFriendlyDate(fileWriteTime);
 				strRow[5] = Win32.GetFileType(subdir);
 
 				ListViewItem newChildItem = new ListViewItem(strRow);
@@ -183,7 +183,7 @@ namespace MightySync
 				strRow[0] = Path.GetFileName(file);
 				strRow[1] = Utils.FormatSize(size);
 				fileCreateTime = Directory.GetCreationTime(file);
-				fileAccessTime = Directory.GetLastWriteTime(file);
+				fileWriteTime = Directory.GetLastWriteTime(file);
 				if (!TimeZone.CurrentTimeZone.IsDaylightSavingTime(fileCreateTime))
 				{
 					strRow[2] = Utils.FormatDate(fileCreateTime);
@@ -192,15 +192,15 @@ namespace MightySync
 				{
 					strRow[2] = Utils.FormatDate(fileCreateTime );
 				}
-				if (!TimeZone.CurrentTimeZone.IsDaylightSavingTime(fileAccessTime))
+				if (!TimeZone.CurrentTimeZone.IsDaylightSavingTime(fileWriteTime))
 				{
-					strRow[3] = Utils.FormatDate(fileAccessTime);
+					strRow[3] = Utils.FormatDate(fileWriteTime);
 				}
 				else
 				{
-					strRow[3] = Utils.FormatDate(fileAccessTime);
+					strRow[3] = Utils.FormatDate(fileWriteTime);
 				}
-				strRow[4] = Utils.FormatFriendlyDate(fileAccessTime);
+				strRow[4] = Utils.FormatFriendlyDate(fileWriteTime);
 				strRow[5] = Win32.GetFileType(file);
 
 				ListViewItem newChildItem = new ListViewItem(strRow);

@@ -114,9 +114,9 @@ namespace MightySync
             {
                 // Uses the extension before ".lnk". "notes.txt.lnk" gets the key ".txt.lnk";
                 // "Tools.lnk" has none and shares the key "folder.lnk".
-                String fname = Path.GetExtension(path.Substring(0, path.Length - 4));
+                String targetExt = Path.GetExtension(path.Substring(0, path.Length - 4));
                 String toAdd = "";
-                if (fname.Length <= 0)
+                if (targetExt.Length <= 0)
                 {
                     if (SystemIconsHash["folder.lnk"] != null)
                         return (int)SystemIconsHash["folder.lnk"];
@@ -124,9 +124,9 @@ namespace MightySync
                 }
                 else
                 {
-                    if (SystemIconsHash[fname + ext] != null)
-                        return (int)SystemIconsHash[fname + ext];
-                    toAdd = fname + ext;
+                    if (SystemIconsHash[targetExt + ext] != null)
+                        return (int)SystemIconsHash[targetExt + ext];
+                    toAdd = targetExt + ext;
                 }
 
                 if (toAdd.Length > 0)

@@ -214,7 +214,7 @@ namespace MightySync
             this.tsbCollapseInfo.Name = "tsbCollapseInfo";
             this.tsbCollapseInfo.Size = new System.Drawing.Size(23, 22);
             this.tsbCollapseInfo.ToolTipText = "Show/Hide information panel";
-            this.tsbCollapseInfo.Click += new System.EventHandler(this.toolStripButton3_Click);
+            this.tsbCollapseInfo.Click += new System.EventHandler(this.tsbCollapseInfo_Click);
             // 
             // toolStripLabel1
             // 
@@ -309,7 +309,7 @@ namespace MightySync
             infoPanel.UpdateInfo();
         }
 
-        private void toolStripButton3_Click(object sender, EventArgs e)
+        private void tsbCollapseInfo_Click(object sender, EventArgs e)
         {
             splitContainer1.Panel2Collapsed = !splitContainer1.Panel2Collapsed;
             // The toggle icon follows the panel state: Collapse_large while the panel is hidden,
@@ -379,10 +379,10 @@ namespace MightySync
 
         private void AddItemToList(SyncItem item)
         {
-            string[] array = new string[2];
+            string[] rowValues = new string[2];
 
-            array[0] = Path.GetFileName(item.LocationOnDesktop);
-            array[1] = (item.IsFolder == true) && (item.SyncAllSubFolders == true) ? "All files and subfolders" : "";
+            rowValues[0] = Path.GetFileName(item.LocationOnDesktop);
+            rowValues[1] = (item.IsFolder == true) && (item.SyncAllSubFolders == true) ? "All files and subfolders" : "";
 
             // The later assignments win. A sync direction replaces the subfolder note, and the
             // .psw/.pxl note below replaces both.
@@ -390,11 +390,11 @@ namespace MightySync
             {
                 if (item.SyncType == SyncItem.eSyncType.ToDesktopOnly)
                 {
-                    array[1] = "Sync to desktop only";
+                    rowValues[1] = "Sync to desktop only";
                 }
                 else
                 {
-                    array[1] = "Sync to device only";
+                    rowValues[1] = "Sync to device only";
                 }
             }
 
@@ -406,11 +406,11 @@ namespace MightySync
                 Path.GetExtension(item.LocationOnDevice) == ".psw" ||
                 Path.GetExtension(item.LocationOnDevice) == ".pxl")
             {
-                array[1] = "No conversion available";
+                rowValues[1] = "No conversion available";
             }
             
 
-            ListViewItem lvItem = new ListViewItem(array);
+            ListViewItem lvItem = new ListViewItem(rowValues);
 
             //set the item's icon here
             if (item.IsFolder == true)

@@ -428,19 +428,19 @@ namespace MightySync
         /// </summary>
         private void AddGhostItems()
         {
-            string Path;
+            string parentFolder;
             foreach (SyncItem item in CurrentElement.TheList)
             {
                 // The parent folder is everything before the last separator; a path with no
                 // separator makes LastIndexOf return -1 and Substring throw.
-                Path = item.LocationOnDesktop.Substring(0, item.LocationOnDesktop.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
-                if (Path == DesktopExplorer.CurrentPath)
+                parentFolder = item.LocationOnDesktop.Substring(0, item.LocationOnDesktop.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
+                if (parentFolder == DesktopExplorer.CurrentPath)
                 {
                     DesktopExplorer.AddGhostItem(item);
                 }
 
-                Path = item.LocationOnDevice.Substring(0, item.LocationOnDevice.LastIndexOf('\\'));
-                if (Path == DeviceExplorer.CurrentPath)
+                parentFolder = item.LocationOnDevice.Substring(0, item.LocationOnDevice.LastIndexOf('\\'));
+                if (parentFolder == DeviceExplorer.CurrentPath)
                 {
                     DeviceExplorer.AddGhostItem(item);
                 }

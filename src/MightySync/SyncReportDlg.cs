@@ -452,7 +452,7 @@ namespace MightySync
             //did the user decide to delete the file?
             if (item.bShouldDelete)
             {
-                PeformDeleteIfRequired(item);
+                PerformDeleteIfRequired(item);
                 return;
             }
 
@@ -737,7 +737,7 @@ namespace MightySync
         /// user. Any other value restores the missing side. In silent mode, option 3 cannot ask, so
         /// it restores as well.
         /// </summary>
-        private void PeformDeleteIfRequired(SyncItem item)
+        private void PerformDeleteIfRequired(SyncItem item)
         {
             bool bDeleteItem = false;
             bool bSyncItem = false;
@@ -884,7 +884,7 @@ namespace MightySync
                     DateTime dtDesk = fi.LastWriteTime;
                     DateTime dtDev = Main.GetRapi().GetDeviceFileTime(item.LocationOnDevice,OpenNETCF.Desktop.Communication.RAPI.RAPIFileTime.LastModifiedTime);
 
-                    FileSyncFlags fsf1 = FileSyncFlags.FL_Unchanged;
+                    FileSyncFlags fsfByTime = FileSyncFlags.FL_Unchanged;
                     int compareFlag = DateTime.Compare(dtDesk, dtDev);
 
                     // A newer desktop file goes to the device unless the item is ToDesktopOnly. A
@@ -892,24 +892,24 @@ namespace MightySync
                     // times, or a blocked direction, give FL_Unchanged.
                     if (compareFlag > 0 && item.SyncType != SyncItem.eSyncType.ToDesktopOnly)
                     {
-                        fsf1 = FileSyncFlags.FL_FromDesktop;
+                        fsfByTime = FileSyncFlags.FL_FromDesktop;
                     }
                     else if (compareFlag < 0 && item.SyncType != SyncItem.eSyncType.ToDeviceOnly)
                     {
-                        fsf1 = FileSyncFlags.FL_FromDevice;
+                        fsfByTime = FileSyncFlags.FL_FromDevice;
                     }
                     else
                     {
-                        fsf1 = FileSyncFlags.FL_Unchanged;
+                        fsfByTime = FileSyncFlags.FL_Unchanged;
                     }
 
                     //check for flag conflict
-                    if (fsf1 == FileSyncFlags.FL_Sync)
+                    if (fsfByTime == FileSyncFlags.FL_Sync)
                     {
-                        fsf1 = FileSyncFlags.FL_Conflict;
+                        fsfByTime = FileSyncFlags.FL_Conflict;
                     }
 
-                    return fsf1;
+                    return fsfByTime;
                 }
             }
 

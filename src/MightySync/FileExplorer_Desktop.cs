@@ -149,22 +149,8 @@ namespace MightySync
 				strRow[1] = "";
 				fileCreateTime = Directory.GetCreationTime(subdir);
 				fileWriteTime = Directory.GetLastWriteTime(subdir);
-				if (!TimeZone.CurrentTimeZone.IsDaylightSavingTime(fileCreateTime))
-				{
-					strRow[2] = Utils.FormatDate(fileCreateTime);
-				}
-				else
-				{
-					strRow[2] = Utils.FormatDate(fileCreateTime);
-				}
-				if (!TimeZone.CurrentTimeZone.IsDaylightSavingTime(fileWriteTime))
-				{
-					strRow[3] = Utils.FormatDate(fileWriteTime);
-				}
-				else
-				{
-					strRow[3] = Utils.FormatDate(fileWriteTime);
-				}
+				strRow[2] = Utils.FormatDate(fileCreateTime);
+				strRow[3] = Utils.FormatDate(fileWriteTime);
 				strRow[4] = Utils.FormatFriendlyDate(fileWriteTime);
 				strRow[5] = Win32.GetFileType(subdir);
 
@@ -184,22 +170,8 @@ namespace MightySync
 				strRow[1] = Utils.FormatSize(size);
 				fileCreateTime = Directory.GetCreationTime(file);
 				fileWriteTime = Directory.GetLastWriteTime(file);
-				if (!TimeZone.CurrentTimeZone.IsDaylightSavingTime(fileCreateTime))
-				{
-					strRow[2] = Utils.FormatDate(fileCreateTime);
-				}
-				else
-				{
-					strRow[2] = Utils.FormatDate(fileCreateTime );
-				}
-				if (!TimeZone.CurrentTimeZone.IsDaylightSavingTime(fileWriteTime))
-				{
-					strRow[3] = Utils.FormatDate(fileWriteTime);
-				}
-				else
-				{
-					strRow[3] = Utils.FormatDate(fileWriteTime);
-				}
+				strRow[2] = Utils.FormatDate(fileCreateTime);
+				strRow[3] = Utils.FormatDate(fileWriteTime);
 				strRow[4] = Utils.FormatFriendlyDate(fileWriteTime);
 				strRow[5] = Win32.GetFileType(file);
 
@@ -270,7 +242,7 @@ namespace MightySync
 				fd.Data = data;
 				// KeyState bit 8 is the Ctrl key. A Ctrl-drop limits the item to syncing toward
 				// the desktop. Otherwise SyncType keeps its default.
-				if ((e.KeyState & (int)8) == 8) // ctrl key
+				if ((e.KeyState & 8) == 8) // ctrl key
 					fd.SyncType = SyncItem.eSyncType.ToDesktopOnly;
 				OnFileDragDrop(this, fd);
 			}

@@ -438,17 +438,8 @@ namespace MightySync
                     createTime = file.CreateTime;
                     lastWriteTime = file.LastWriteTime;
 
-                    if (TimeZone.CurrentTimeZone.IsDaylightSavingTime(createTime) == false)
-                        subitems[2] = Utils.FormatDate(createTime);
-                    else
-                        subitems[2] = Utils.FormatDate(createTime);
-
-                    if (TimeZone.CurrentTimeZone.IsDaylightSavingTime(lastWriteTime) == false)
-                        subitems[3] = Utils.FormatDate(lastWriteTime);
-                    else
-                        subitems[3] = Utils.FormatDate(lastWriteTime);
-
-                    // The friendly date uses the unadjusted write time.
+                    subitems[2] = Utils.FormatDate(createTime);
+                    subitems[3] = Utils.FormatDate(lastWriteTime);
                     subitems[4] = Utils.FormatFriendlyDate(lastWriteTime);
 
 

@@ -427,7 +427,6 @@ namespace MightySync
             // The SyncItem is kept in Tag so that removal can map a row back to its item.
             lvItem.Tag = item;
             listView1.Items.Add(lvItem);
-            lvItem = null;
         }
 
         public void Repopulate()
@@ -494,7 +493,6 @@ namespace MightySync
                     removedList.Add(si);
                 }
             }
-            root = null;
             {
                 // The event is raised even when nothing matched, with an empty list.
                 SyncItemRemoveArgs se = new SyncItemRemoveArgs();
@@ -508,7 +506,6 @@ namespace MightySync
         private void SyncListControl_Resize(object sender, EventArgs e)
         {
             int width = this.listView1.ClientRectangle.Width;
-            int height = this.listView1.ClientRectangle.Height;
 
             // Widths are truncated to whole pixels. For example, a client width of 401 gives 300
             // and 100.

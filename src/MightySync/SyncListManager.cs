@@ -711,7 +711,7 @@ namespace MightySync
                         // that side.
                         DeviceExplorer.RemoveGhostItem((string)item.Tag);
 
-                        tbLogOutput.AppendText(string.Format("{0} will no longer be synchronized\r\n", (string)item.Tag));
+                        tbLogOutput.AppendText(string.Format("{0} will no longer be synchronized\r\n", item.Tag));
                     }
                 }
             }
@@ -738,7 +738,7 @@ namespace MightySync
 
                         DesktopExplorer.RemoveGhostItem((string)item.Tag);
 
-                        tbLogOutput.AppendText(string.Format("{0} will no longer be synchronized\r\n", (string)item.Tag));                    
+                        tbLogOutput.AppendText(string.Format("{0} will no longer be synchronized\r\n", item.Tag));                    
                     }
                 }
             }

@@ -210,8 +210,6 @@ namespace MightySync
                 if (item.IsFolder)
                 {
                     //get folder content from the device
-                    FileList dev_files = new FileList();
-
                     List<string> lstFiles = new List<string>();
                     Main.GetRapi().EnumFilesRecursive(item.LocationOnDevice, ref lstFiles);
 

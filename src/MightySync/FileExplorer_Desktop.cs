@@ -400,7 +400,7 @@ namespace MightySync
 				e.Effect = DragDropEffects.None;
 		}
 
-		private void FileExplorer_Load_1(object sender, EventArgs e)
+		private void FileExplorer_Desktop_Load(object sender, EventArgs e)
 		{
 			// Stretches the address box to fill the strip beside the Go button.
 			tstbAddress.Width = toolStrip2.Width - tsbGo.Width;
@@ -488,7 +488,7 @@ namespace MightySync
 			// 
 			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
 			this.Name = "FileExplorer_Desktop";
-			this.Load += new System.EventHandler(this.FileExplorer_Load_1);
+			this.Load += new System.EventHandler(this.FileExplorer_Desktop_Load);
 			this.splitContainer1.Panel1.ResumeLayout(false);
 			this.splitContainer1.Panel2.ResumeLayout(false);
 			this.splitContainer1.ResumeLayout(false);

@@ -633,8 +633,8 @@ namespace MightySync
 
 
         /// <summary>
-        /// Walks Items rather than TheList and marks each item's path in both browsers; paths not
-        /// in the current folder are presumably ignored by the browsers.
+        /// Marks each item's path in both browsers. A browser colours only the rows it lists, so
+        /// paths in other folders change nothing.
         /// </summary>
         private void HighlightSyncItems()
         {

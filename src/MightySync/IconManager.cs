@@ -211,11 +211,8 @@ namespace MightySync
             ilSmallIcons.Images.Add(icon);
             SystemIconsHash.Add(name, ilSmallIcons.Images.Count - 1);
 
-            Icon small = icon;
-            icon = ShellIcon.GetShellIcon(iconType, true);
-            if (icon == null)
-                icon = small;
-            ilLargeIcons.Images.Add(icon);
+            Icon large = ShellIcon.GetShellIcon(iconType, true);
+            ilLargeIcons.Images.Add(large != null ? large : icon);
         }
 
         /// <summary>
